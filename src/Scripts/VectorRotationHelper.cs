@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public static class VectorRotationHelper
+{
+
+    public static void AlignRotationWithVector(Transform toRotate, Vector3 targetVector)
+    {
+        toRotate.rotation = Quaternion.FromToRotation(toRotate.up, targetVector) * toRotate.rotation;
+    }
+}
