@@ -44,6 +44,9 @@ public class SupportTower : Tower
     {
         // Update existing towers so their stats are reduced as this tower is removed
         RemoveAllTowers();
+
+        towerDefenseManager.OnTowerPlaced.RemoveListener(TDMTowerPlaced);
+        towerDefenseManager.OnTowerRemoved.RemoveListener(TDMTowerRemoved);
     }
 
     // Called when a tower is placed while this tower is in play

@@ -89,7 +89,6 @@ public class AttackTower : Tower
                 break;
             case AttackTowerStats.TargetType.Close:
                 sortedEnemies = enemiesInRange.OrderBy(currentEnemy => Vector3.Distance(transform.position, currentEnemy.transform.position)).ToList();
-                sortedEnemies.Reverse();
                 break;
             case AttackTowerStats.TargetType.Strong:
                 sortedEnemies = enemiesInRange

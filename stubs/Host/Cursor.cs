@@ -1,0 +1,27 @@
+// Stand-in for Unity's Cursor: the cursor image (kept readable in `current`, null for the system arrow) and its lock mode.
+namespace UnityEngine
+{
+    public enum CursorMode
+    {
+        Auto,
+        ForceSoftware
+    }
+
+    public enum CursorLockMode
+    {
+        None,
+        Locked,
+        Confined
+    }
+
+    public static class Cursor
+    {
+        public static Texture2D current { get; private set; }
+        public static CursorLockMode lockState { get; set; }
+
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
+        {
+            current = texture;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity's Screen: the window's size and full-screen mode, and the display's resolution (1920 x 1080).
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; set; }
+        public static Resolution currentResolution { get; } = new Resolution { width = 1920, height = 1080 };
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+}
