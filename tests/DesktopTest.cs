@@ -22,7 +22,8 @@ public abstract class DesktopTest
         return GameObject.Find(name).GetComponent<T>();
     }
 
-    // Boots to the desktop, opens Software Siege and the miner and starts a game on the chosen difficulty
+    // Boots to the desktop, opens Software Siege and the miner and starts a game on the chosen difficulty, then runs a
+    // few frames (the windows just opened start)
     protected static void StartGame(string difficultyToggle = "EasyToggle")
     {
         CommandConsole.Wait(10.5f);
@@ -33,5 +34,6 @@ public abstract class DesktopTest
             CommandConsole.Toggle(difficultyToggle);
         }
         CommandConsole.Click("StartButton");
+        CommandConsole.Wait(0.1f);
     }
 }

@@ -80,7 +80,7 @@ public class GameData
         seekerProjectile = MakeProjectile("Seeker", ProjectileStats.AttackType.DirectEnemySeeking, 1, 2, 6f, 1.2f);
         seekerProjectile.maxEnemySearchRange = 3f;
         blastProjectile = MakeProjectile("Blast", ProjectileStats.AttackType.AOE, 2, 1, 8f, 0.8f);
-        blastProjectile.aoeDamageRange = 1.2f;
+        blastProjectile.aoeDamageRange = 1.5f;
 
         // Bursts into three bits when it hits or expires
         clusterProjectile = MakeProjectile("Cluster", ProjectileStats.AttackType.DirectDumbfire, 1, 1, 8f, 0.6f);
@@ -114,17 +114,17 @@ public class GameData
             AttackTowerStats.AimType.TowardsEnemy, bitProjectile, 0.5f, 2.5f);
 
         AttackTowerStatsSO cursorCannon = MakeAttackTower("Cursor Cannon", "Fires cluster shots at the mouse pointer; they burst into three bits.", 600,
-            AttackTowerStats.AimType.AtMousePosition, clusterProjectile, 1.5f, 3f);
+            AttackTowerStats.AimType.AtMousePosition, clusterProjectile, 1f, 3f);
 
         AttackTowerStatsSO packetStorm = MakeAttackTower("Packet Storm", "Sends seeking packets in every direction.", 500,
-            AttackTowerStats.AimType.Radial, seekerProjectile, 1.2f, 2f);
-        packetStorm.numProjectiles = 6;
+            AttackTowerStats.AimType.Radial, seekerProjectile, 0.8f, 2.5f);
+        packetStorm.numProjectiles = 8;
 
         AttackTowerStatsSO logicBomb = MakeAttackTower("Logic Bomb", "Lobs blasts at its aim location (numpad minus sets it to the mouse).", 450,
-            AttackTowerStats.AimType.AtLocation, blastProjectile, 1f, 3f);
+            AttackTowerStats.AimType.AtLocation, blastProjectile, 0.8f, 3f);
 
         AttackTowerStatsSO antivirusScanner = MakeAttackTower("Antivirus Scanner", "Zaps the first virus in range directly; sees stealthy rootkits.", 400,
-            AttackTowerStats.AimType.AtEnemy, bitProjectile, 1f, 2.5f);
+            AttackTowerStats.AimType.AtEnemy, bitProjectile, 0.6f, 2.5f);
         antivirusScanner.towerAttributes.Add(DamageAttribute.Stealth);
 
         CashGenerationTowerStatsSO cryptoRig = ScriptableObject.CreateInstance<CashGenerationTowerStatsSO>();

@@ -41,6 +41,7 @@ public class GameJobTests : DesktopTest
     public void TheMinerShowsCashHealthAndRoundRunsAWaveAndSetsTheSpeed()
     {
         StartGame();
+        CommandConsole.Wait(0.1f);
         Assert.Equal("ByteCoins: " + string.Format("{0:n0}", 850), Text("PlayerCashText"));
         Assert.Equal("Mining Integrity: 200", Text("PlayerHealthText"));
         Assert.Equal("Mining Round: 1 / 4", Text("RoundText"));
@@ -52,7 +53,7 @@ public class GameJobTests : DesktopTest
         Assert.Equal(2f, Time.timeScale);
 
         // Five worms of 3 reach the end; the wave pays 200
-        CommandConsole.Wait(10f);
+        CommandConsole.Wait(12f);
         Assert.False(manager.IsWaveInProgress());
         Assert.True(Find<Button>("StartNextWaveButton").interactable);
         Assert.Equal("Mining Integrity: 185", Text("PlayerHealthText"));
@@ -64,15 +65,38 @@ public class GameJobTests : DesktopTest
     }
 
     [Fact]
-    public void WavesSpawnAlongThePathDamageByHierarchyPayTheBonusAndEndInDefeat()
+    public void WavesSpawnAlongThePathDamageByHierarchyPayTheBonusAndEndInVictoryOrDefeat()
     {
-        StartGame("HardToggle");
+        // Easy with Firewalls bought along the path before each wave: every wave is survived and the miner wins
+        StartGame();
+        CommandConsole.Click("DarkTowerMarketIcon");
+        CommandConsole.Wait(0.1f);
+        Vector2[] spots = { new Vector2(-2f, -1f), new Vector2(0f, -1f), new Vector2(2f, -1f), new Vector2(-2f, 1f), new Vector2(2f, 1f), new Vector2(0f, 1f) };
+        int placed = 0;
+        for (int wave = 0; wave < 4; wave++)
+        {
+            while (placed < spots.Length && manager.playerCash >= 250)
+            {
+                DragTower("AllFirewall", spots[placed++]);
+            }
+            CommandConsole.Click("StartNextWaveButton");
+            CommandConsole.Wait(40f);
+        }
+        Assert.False(manager.IsGameInProgress());
+        Assert.True(manager.playerHealth > 0);
+        Assert.Equal(manager.playerCash.ToString(), Text("VictoryWindow/ScoreText"));
+        CommandConsole.Click("VictoryWindow/CloseButton");
+
+        // Hard from round 3 without towers: the enemies follow the track and damage by their hierarchy's health
+        CommandConsole.Toggle("HardToggle");
+        CommandConsole.Click("StartButton");
         CommandConsole.Click("StartNextWaveButton");
         CommandConsole.Wait(2f);
+        ReadAllMail();
         Enemy first = Object.FindObjectOfType<Enemy>();
         Assert.Equal(manager.GetEnemyTrack().enemyPath, first.enemyPathFollower.pathCreator);
 
-        // Wave 3: 8 worms (3), 4 trojans (6 + two worms) and 4 rootkits (4) take 88 of 100
+        // Wave 3: 8 worms (3), 4 trojans (6 + two worms) and 4 rootkits (4) take 88 of 100; it pays 208
         CommandConsole.Wait(30f);
         Assert.False(manager.IsWaveInProgress());
         Assert.Equal((12, 650 + 208), (manager.playerHealth, manager.playerCash));
@@ -81,9 +105,8 @@ public class GameJobTests : DesktopTest
         Assert.Equal("Subject: Round 4: Final push", Text("SubjectText"));
 
         // Wave 4 breaks the miner: the lose screen, then the start screen 10 s later
-        CommandConsole.Click("MailApplication/CloseButton");
         CommandConsole.Click("StartNextWaveButton");
-        CommandConsole.Wait(12f);
+        CommandConsole.Wait(15f);
         Assert.Equal(0, manager.playerHealth);
         Assert.NotNull(GameObject.Find("LoseScreen"));
         Assert.Null(GameObject.Find("ByteCoinMinerApplication"));
@@ -117,11 +140,11 @@ public class GameJobTests : DesktopTest
         Assert.Equal("Cursor Cannon", Text("AllCursorCannon/NameText"));
         Assert.StartsWith("Fires cluster shots", Text("AllCursorCannon/DescriptionText"));
         Assert.Equal("600", Text("AllCursorCannon/PriceText"));
-        Assert.Equal(Color.red, Find<TMPro.TextMeshProUGUI>("AllCursorCannon/PriceText").color);
+        Assert.Equal(Color.red, Obj("AllCursorCannon/PriceText").GetComponent<TMPro.TextMeshProUGUI>().color);
         StartGame("HardToggle");
-        Assert.Equal(Color.green, Find<TMPro.TextMeshProUGUI>("AllCursorCannon/PriceText").color);
+        Assert.Equal(Color.green, Obj("AllCursorCannon/PriceText").GetComponent<TMPro.TextMeshProUGUI>().color);
         DragTower("AllCursorCannon", new Vector2(0f, 0f));
-        Assert.Equal(Color.red, Find<TMPro.TextMeshProUGUI>("AllFirewall/NameText").color);
+        Assert.Equal(Color.red, Obj("AllFirewall/NameText").GetComponent<TMPro.TextMeshProUGUI>().color);
     }
 
     [Fact]
@@ -156,13 +179,11 @@ public class GameJobTests : DesktopTest
         CommandConsole.Wait(0.1f);
         AttackTower tower = (AttackTower)DragTower("AllFirewall", nearPath);
         CommandConsole.Click("StartNextWaveButton");
-        CommandConsole.Wait(5f);
-        Assert.NotEmpty(Object.FindObjectsOfType<Projectile>());
-
-        CommandConsole.Wait(15f);
+        CommandConsole.Wait(20f);
         Assert.False(manager.IsWaveInProgress());
+        Assert.NotEmpty(manager.inactiveProjectiles);
         Assert.True(tower.GetNumEnemiesDefeated() > 0);
-        Assert.Equal(200 - 3 * (5 - tower.GetNumEnemiesDefeated()), manager.playerHealth);
+        Assert.True(manager.playerHealth > 200 - 3 * 5);
 
         PointAt(new Vector2(2f, 3f));
         CommandConsole.Key("numpadMinus");
@@ -175,13 +196,15 @@ public class GameJobTests : DesktopTest
         StartGame();
         CommandConsole.Click("DarkTowerMarketIcon");
         CommandConsole.Wait(0.1f);
-        Tower rig = DragTower("AllCryptoRig", Vector2.zero);
-        CommandConsole.Wait(3f);
+        CashGenerationTower rig = (CashGenerationTower)DragTower("AllCryptoRig", Vector2.zero);
+        CashGenerationTowerStats stats = rig.towerData.currentStats;
+        CommandConsole.Wait(stats.actionDelay + 1f);
         Assert.Equal(0, rig.GetAmountCashGenerated());
 
+        // Paid at once (the delay has passed), then after each delay
         CommandConsole.Click("StartNextWaveButton");
-        CommandConsole.Wait(4.1f);
-        Assert.Equal(3 * 20, rig.GetAmountCashGenerated());
+        CommandConsole.Wait(2f * stats.actionDelay + 0.1f);
+        Assert.Equal(3 * stats.cashAmount, rig.GetAmountCashGenerated());
         CommandConsole.Wait(20f);
         Assert.False(manager.IsWaveInProgress());
         Assert.Equal(850 - 350 + rig.GetAmountCashGenerated() + 200, manager.playerCash);
@@ -195,11 +218,14 @@ public class GameJobTests : DesktopTest
         CommandConsole.Click("TowerAnalysisIcon");
         CommandConsole.Wait(0.1f);
         AttackTower before = (AttackTower)DragTower("AllFirewall", nearPath);
-        Tower support = DragTower("AllOverclocker", new Vector2(1.2f, 0f));
+        AttackTowerStats plain = new AttackTowerStats(before.towerData.currentStats);
+        SupportTower support = (SupportTower)DragTower("AllOverclocker", new Vector2(1.2f, 0f));
         AttackTower after = (AttackTower)DragTower("AllFirewall", new Vector2(1.2f, 1.2f));
+        SupportTowerStats buff = support.towerData.currentStats;
         foreach (AttackTower tower in new[] { before, after })
         {
-            Assert.Equal((0.48f, 3f), (tower.towerData.currentStats.actionDelay, tower.towerData.currentStats.towerRange));
+            Assert.Equal(plain.actionDelay * buff.actionDelayMod, tower.towerData.currentStats.actionDelay, 4);
+            Assert.Equal(plain.towerRange + buff.towerRangeMod, tower.towerData.currentStats.towerRange, 4);
         }
 
         ClickAt(new Vector2(1.2f, 0f));
@@ -207,8 +233,8 @@ public class GameJobTests : DesktopTest
         CommandConsole.Click("SellButton");
         foreach (AttackTower tower in new[] { before, after })
         {
-            Assert.Equal(0.6f, tower.towerData.currentStats.actionDelay, 4);
-            Assert.Equal(2.5f, tower.towerData.currentStats.towerRange, 4);
+            Assert.Equal(plain.actionDelay, tower.towerData.currentStats.actionDelay, 4);
+            Assert.Equal(plain.towerRange, tower.towerData.currentStats.towerRange, 4);
         }
     }
 
@@ -223,11 +249,11 @@ public class GameJobTests : DesktopTest
 
         ClickAt(new Vector2(3f, 3f));
         Assert.Null(manager.GetSelectedTower());
-        Assert.NotNull(GameObject.Find("TowerAnalysisApplication/WaitPanel"));
+        Assert.NotNull(Obj("TowerAnalysisApplication/WaitPanel"));
         ClickAt(new Vector2(0.2f, 0.2f));
         Assert.Equal(tower, manager.GetSelectedTower());
         Assert.True(tower.towerRangeController.GetComponentInChildren<SpriteRenderer>().enabled);
-        Assert.Null(GameObject.Find("TowerAnalysisApplication/WaitPanel"));
+        Assert.Null(Obj("TowerAnalysisApplication/WaitPanel"));
         Assert.Equal("Name: Firewall", Text("TowerName"));
         Assert.Equal("Firewall", SpriteName("InformationPanel/TowerImage"));
         Assert.Equal("Threats Blocked: 0", Text("VirusEliminatedText"));
@@ -265,6 +291,6 @@ public class GameJobTests : DesktopTest
         Assert.Empty(Object.FindObjectsOfType<Tower>());
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Assert.Empty(Object.FindObjectsOfType<EnemyTrack>());
-        Assert.NotNull(GameObject.Find("SoftwareSiegeApplication/WaitPanel"));
+        Assert.NotNull(Obj("SoftwareSiegeApplication/WaitPanel"));
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 
@@ -47,21 +47,45 @@ public static class JobSteps
         CommandConsole.Release();
     }
 
-    public static string Text(string name)
+    // Opens the mail, reads on until no mail is left and closes it
+    public static void ReadAllMail()
     {
-        return GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+        CommandConsole.Click("MailButton");
+        for (int i = 0; i < 20 && SpriteName("MailIconImage") == "HaveMail"; i++)
+        {
+            CommandConsole.Click("MailApplication/TraverseRight");
+        }
+        CommandConsole.Click("MailApplication/CloseButton");
     }
 
-    public static string SpriteName(string name)
+    // The active object of that name; `A/B` is a B under an A
+    public static GameObject Obj(string path)
     {
-        return GameObject.Find(name).GetComponent<UnityEngine.UI.Image>().sprite.name;
+        string[] names = path.Split('/');
+        GameObject found = GameObject.Find(names[0]);
+        for (int i = 1; i < names.Length && found != null; i++)
+        {
+            found = found.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                .FirstOrDefault(g => g.name == names[i] && g.activeInHierarchy);
+        }
+        return found;
+    }
+
+    public static string Text(string path)
+    {
+        return Obj(path).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    public static string SpriteName(string path)
+    {
+        return Obj(path).GetComponent<UnityEngine.UI.Image>().sprite.name;
     }
 
     // What the game prints (Debug.Log, the clips played) while the steps run
     public static string Output(Action steps)
     {
         System.IO.TextWriter before = Console.Out;
-        StringWriter captured = new StringWriter();
+        System.IO.StringWriter captured = new System.IO.StringWriter();
         Console.SetOut(captured);
         try
         {

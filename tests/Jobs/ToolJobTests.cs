@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using PathCreation;
 using PathCreation.Examples;
@@ -21,11 +22,11 @@ public class SoundAndSceneJobTests : DesktopTest
             CommandConsole.Click("StartNextWaveButton");
             CommandConsole.Wait(32f);
             CommandConsole.Click("StartNextWaveButton");
-            CommandConsole.Wait(12f);
+            CommandConsole.Wait(15f);
         });
         foreach (string clip in new[] { "WaveStart", "CryptoRigSound", "TakeDamage", "WaveEnd", "MailNotification", "Defeat" })
         {
-            Assert.Contains("Playing " + clip + "\n", output.Replace("\r", ""));
+            Assert.True(output.Contains("Playing " + clip + Environment.NewLine), clip);
         }
     }
 
@@ -108,7 +109,7 @@ public class ToolJobTests
         {
             PathCreator spawned = point.GetComponentInChildren<PathCreator>();
             Assert.NotNull(spawned);
-            Assert.Single(Object.FindObjectsOfType<PathFollower>(), f => f.pathCreator == spawned);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<PathFollower>(), f => f.pathCreator == spawned);
         }
     }
 

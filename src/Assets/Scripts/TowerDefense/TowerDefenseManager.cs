@@ -765,12 +765,12 @@ public class TowerDefenseManager : MonoBehaviour
             return validPlacement;
         }
         // Not too close to edges of world          
-        validPlacement &= (towerDefenseMousePosition.x + placementTowerType.sizeFootprint >= -cameraExtents.x && towerDefenseMousePosition.x + placementTowerType.sizeFootprint <= cameraExtents.x);
+        validPlacement &= (towerDefenseMousePosition.x - placementTowerType.sizeFootprint >= -cameraExtents.x && towerDefenseMousePosition.x + placementTowerType.sizeFootprint <= cameraExtents.x);
         if (!validPlacement)
         {
             return validPlacement;
         }
-        validPlacement &= (towerDefenseMousePosition.y + placementTowerType.sizeFootprint >= -cameraExtents.y && towerDefenseMousePosition.y + placementTowerType.sizeFootprint <= cameraExtents.y);
+        validPlacement &= (towerDefenseMousePosition.y - placementTowerType.sizeFootprint >= -cameraExtents.y && towerDefenseMousePosition.y + placementTowerType.sizeFootprint <= cameraExtents.y);
         if (!validPlacement)
         {
             return validPlacement;
@@ -807,11 +807,11 @@ public class TowerDefenseManager : MonoBehaviour
         
         if (IsValidTowerPlacementLocation())
         {
-            SpawnTower(placementTowerType, towerDefenseMousePosition);
+            bool placed = SpawnTower(placementTowerType, towerDefenseMousePosition);
             
             //Deselect current placement tower type
             placementTowerType = null;
-            return true;
+            return placed;
         }
         return false;
     }

@@ -190,8 +190,6 @@ public class Projectile : MonoBehaviour
             inactiveProjectiles.RemoveAt(0);
             
             //Setup the object, do initializing things
-            newProjectile.currentFlightTime = 0f;
-            newProjectile.numEnemyHits = 0;
             newProjectile.gameObject.SetActive(true);
             newProjectile.transform.position = transform.position;
             newProjectile.transform.rotation = Quaternion.identity;
@@ -201,6 +199,8 @@ public class Projectile : MonoBehaviour
         {
             newProjectile = Instantiate(projectilePrefab, transform.position, Quaternion.identity).GetComponent<Projectile>();
         }
+        newProjectile.currentFlightTime = 0f;
+        newProjectile.numEnemyHits = 0;
 
         //Track the new projectile
         parentTower.towerDefenseManager.AddActiveProjectile(newProjectile);
