@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
-using static JobSteps;
+using static DesktopSteps;
 
 // Jobs 1-6 and 21: the desktop, its windows, mail, taskbar, settings and cursor
 public class DesktopJobTests : DesktopTest, IDisposable
@@ -112,6 +112,8 @@ public class DesktopJobTests : DesktopTest, IDisposable
         CommandConsole.Click("MailApplication/TraverseRight");
         Assert.Equal("Subject: Welcome to ByteOS", Text("SubjectText"));
         Assert.Equal("NoMail", SpriteName("MailIconImage"));
+        CommandConsole.Click("MailApplication/TraverseLeft");
+        Assert.Equal("Subject: Virus alert", Text("SubjectText"));
 
         // Tutorial mail off: a new tip makes no sound and no notification
         CommandConsole.Click("SettingsIcon");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static JobSteps;
+using static DesktopSteps;
 
 // Jobs 7-16: the miner, the game, the store, the towers, selection and stopping a game
 public class GameJobTests : DesktopTest

@@ -5,7 +5,7 @@ using PathCreation.Examples;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
-using static JobSteps;
+using static DesktopSteps;
 
 // Jobs 17 and 18: the sounds the game plays and the scene switch
 public class SoundAndSceneJobTests : DesktopTest

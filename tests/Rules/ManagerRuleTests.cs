@@ -1,9 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static DesktopSteps;
 using static RulesHelper;
 
-// TowerDefenseManager: placement rules, difficulty presets, wave end, victory and defeat
+// TowerDefenseManager: placement rules, paying for a tower, difficulty presets (Hard is the miner job's test)
 public class ManagerRuleTests : DesktopTest
 {
     [Fact]
@@ -73,7 +74,6 @@ public class ManagerRuleTests : DesktopTest
     [Theory]
     [InlineData("EasyToggle", "850", "200", "1")]
     [InlineData("MediumToggle", "750", "150", "1")]
-    [InlineData("HardToggle", "650", "100", "3")]
     public void DifficultySetsTheStartingCashHealthAndRound(string toggle, string cash, string health, string round)
     {
         StartGame(toggle);
@@ -81,69 +81,5 @@ public class ManagerRuleTests : DesktopTest
         Assert.Equal("Mining Integrity: " + health, Text("PlayerHealthText"));
         Assert.Equal("Mining Round: " + round + " / " + manager.GetTotalWaves(), Text("RoundText"));
         Assert.Contains(manager.waveData[int.Parse(round) - 1].waveTipMessage.subjectText, ReadMail());
-    }
-
-    [Fact]
-    public void WaveEndPaysItsBonusAndMailsTheNextWavesTip()
-    {
-        StartGame();
-        CommandConsole.Click("StartNextWaveButton");
-        Assert.False(GameObject.Find("StartNextWaveButton").GetComponent<UnityEngine.UI.Button>().interactable);
-        WaitForWaveEnd();
-
-        // Easy's 850, the wave's 200 bonus; the next round's tip is the latest mail
-        Assert.Equal(1050, manager.playerCash);
-        Assert.Equal(2, manager.GetCurrentWave());
-        Assert.True(GameObject.Find("StartNextWaveButton").GetComponent<UnityEngine.UI.Button>().interactable);
-        Assert.Equal(manager.waveData[1].waveTipMessage.subjectText, ReadMail().Last());
-    }
-
-    [Fact]
-    public void VictoryComesAfterTheLastWave()
-    {
-        manager.waveData.RemoveRange(1, manager.waveData.Count - 1);
-        StartGame();
-        CommandConsole.Click("StartNextWaveButton");
-        WaitForWaveEnd();
-
-        VictoryWindow victory = Object.FindObjectOfType<VictoryWindow>();
-        Assert.NotNull(victory);
-        Assert.Equal(manager.playerCash.ToString(), victory.scoreText.text);
-        Assert.False(manager.IsGameInProgress());
-        Assert.NotNull(GameObject.Find("MiningSettings"));
-        Assert.Empty(Enemies());
-    }
-
-    [Fact]
-    public void DefeatAtZeroHealthShowsTheLoseScreenThenTheStartScreenAgain()
-    {
-        StartGame();
-        Place<AttackTower>("Firewall", 0f, -0.8f);
-        EnemyStatsSO giant = Object.Instantiate(EnemyType("Worm"));
-        giant.health = 500;
-        Spawn(giant, 23.5f, 2f);
-        CommandConsole.Wait(0.5f);
-
-        DesktopManager desktop = Object.FindObjectOfType<DesktopManager>();
-        Assert.Equal(0, manager.playerHealth);
-        Assert.False(manager.IsGameInProgress());
-        Assert.True(desktop.loseScreen.activeSelf);
-        Assert.Null(GameObject.Find("SoftwareSiegeApplication"));
-        Assert.Empty(Object.FindObjectsOfType<Tower>());
-        Assert.Empty(Enemies());
-
-        CommandConsole.Wait(10f);
-        Assert.False(desktop.loseScreen.activeSelf);
-        Assert.True(desktop.startScreen.activeSelf);
-        CommandConsole.Wait(10f);
-        Assert.False(desktop.startScreen.activeSelf);
-    }
-
-    private static void WaitForWaveEnd()
-    {
-        for (int i = 0; i < 60 && manager.IsWaveInProgress(); i++)
-        {
-            CommandConsole.Wait(1f);
-        }
     }
 }

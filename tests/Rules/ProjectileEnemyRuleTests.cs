@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static DesktopSteps;
 using static RulesHelper;
 
 // Projectile's pierce, AOE, child projectiles and lifespan; Enemy's defeat, children and damage to the player.

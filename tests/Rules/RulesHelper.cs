@@ -9,12 +9,10 @@ public static class RulesHelper
 {
     public static TowerDefenseManager Manager => UnityEngine.Object.FindObjectOfType<TowerDefenseManager>();
 
-    // Software Siege's game view spans desktop (160, 400) to (1320, 1022.5) and shows x in +-5*16/9, y in +-5
+    // The mouse over a world position of Software Siege's game view
     public static void MouseAt(float x, float y)
     {
-        CommandConsole.Enter("GameViewPort");
-        CommandConsole.Mouse(160f + (x / (80f / 9f) + 1f) * 580f, 400f + (y / 5f + 1f) * 311.25f);
-        CommandConsole.Wait(1f / 60f);
+        DesktopSteps.PointAt(new Vector2(x, y));
     }
 
     // The tower type a Dark Tower Market button sells (the market is opened when it is not)
@@ -60,16 +58,14 @@ public static class RulesHelper
     // The direction a transform's up points to, in degrees from +x
     public static float Heading(Vector3 up) => (float)(Math.Atan2(up.y, up.x) * 180.0 / Math.PI);
 
-    public static string Text(string name) => GameObject.Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;
-
     // Opens the mail and reads right through it until it comes round again: the subjects in order
     public static List<string> ReadMail()
     {
         CommandConsole.Click("MailButton");
         List<string> subjects = new List<string>();
-        while (!subjects.Contains(Text("SubjectText")))
+        while (!subjects.Contains(DesktopSteps.Text("SubjectText")))
         {
-            subjects.Add(Text("SubjectText"));
+            subjects.Add(DesktopSteps.Text("SubjectText"));
             CommandConsole.Click("MailApplication/TraverseRight");
         }
         return subjects.Select(s => s.Replace("Subject: ", "")).ToList();

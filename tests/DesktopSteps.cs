@@ -3,8 +3,8 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 
-// Small steps the job tests share: the player's drag from the store, clicks in the game view, texts and printed output
-public static class JobSteps
+// Small steps the tests share: the player's drag from the store, clicks in the game view, texts and printed output
+public static class DesktopSteps
 {
     // The screen point over Software Siege's game view that shows the world point: the inverse of
     // TowerDefenseManager.ConvertToTDCoordinates (camera extents over the window, less its 30 px bar)
