@@ -3,14 +3,11 @@ namespace UnityEngine
 {
     public enum CursorMode
     {
-        Auto,
-        ForceSoftware
+        Auto
     }
 
     public enum CursorLockMode
     {
-        None,
-        Locked,
         Confined
     }
 

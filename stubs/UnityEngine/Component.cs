@@ -68,14 +68,6 @@ namespace UnityEngine
         {
             Player.StopCoroutine(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
     }
 
     public class ScriptableObject : Object

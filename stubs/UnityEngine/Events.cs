@@ -55,11 +55,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners.RemoveAll(listener => listener.Equals(call));
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (Delegate listener in listeners.ToArray())

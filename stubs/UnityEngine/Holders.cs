@@ -13,10 +13,6 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        public Texture2D()
-        {
-        }
-
         public Texture2D(int width, int height)
         {
             this.width = width;

@@ -534,8 +534,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)scaledTime;
-        public static float unscaledTime => (float)realTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -567,19 +565,9 @@ namespace UnityEngine
             Console.Out.WriteLine("Warning: " + Text(message));
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Console.Out.WriteLine("Error: " + Text(message));
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         // "Error: Type: message (at Class.Method)"
