@@ -140,19 +140,19 @@ namespace PathCreation
             }
             Vector3 point = transform.InverseTransformPoint(worldPoint);
             Vector3 closest = localPoints[0];
-            float closestSquared = SquaredLength(point - closest);
+            float closestSquared = (point - closest).sqrMagnitude;
             for (int i = 0; i < localPoints.Length - 1; i++)
             {
                 Vector3 start = localPoints[i];
                 Vector3 segment = localPoints[i + 1] - start;
-                float segmentSquared = SquaredLength(segment);
+                float segmentSquared = segment.sqrMagnitude;
                 if (segmentSquared <= 0f)
                 {
                     continue;
                 }
-                float fraction = Math.Clamp(Dot(point - start, segment) / segmentSquared, 0f, 1f);
+                float fraction = Math.Clamp(Vector3.Dot(point - start, segment) / segmentSquared, 0f, 1f);
                 Vector3 candidate = start + segment * fraction;
-                float candidateSquared = SquaredLength(point - candidate);
+                float candidateSquared = (point - candidate).sqrMagnitude;
                 if (candidateSquared < closestSquared)
                 {
                     closest = candidate;
@@ -161,16 +161,6 @@ namespace PathCreation
                 }
             }
             return closest;
-        }
-
-        private static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
-        private static float SquaredLength(Vector3 v)
-        {
-            return Dot(v, v);
         }
     }
 }

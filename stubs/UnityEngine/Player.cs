@@ -197,14 +197,20 @@ namespace UnityEngine
             else if (wasActive && !isActive)
             {
                 List<MonoBehaviour> behaviours = Behaviours(go);
-                StopCoroutines(behaviours);
-                foreach (MonoBehaviour behaviour in behaviours)
+                Disable(behaviours);
+            }
+        }
+
+        // Their coroutines stop; the enabled ones get OnDisable
+        static void Disable(List<MonoBehaviour> behaviours)
+        {
+            StopCoroutines(behaviours);
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour.live)
                 {
-                    if (behaviour.live)
-                    {
-                        behaviour.live = false;
-                        Send(behaviour, "OnDisable");
-                    }
+                    behaviour.live = false;
+                    Send(behaviour, "OnDisable");
                 }
             }
         }
@@ -292,15 +298,7 @@ namespace UnityEngine
             {
                 List<GameObject> gameObjects = Subtree(go);
                 List<MonoBehaviour> behaviours = Behaviours(go);
-                StopCoroutines(behaviours);
-                foreach (MonoBehaviour behaviour in behaviours)
-                {
-                    if (behaviour.live)
-                    {
-                        behaviour.live = false;
-                        Send(behaviour, "OnDisable");
-                    }
-                }
+                Disable(behaviours);
                 foreach (MonoBehaviour behaviour in behaviours)
                 {
                     if (behaviour.awoken)
@@ -330,12 +328,7 @@ namespace UnityEngine
             if (destroyedComponent is MonoBehaviour)
             {
                 MonoBehaviour behaviour = (MonoBehaviour)destroyedComponent;
-                StopCoroutines(new List<MonoBehaviour> { behaviour });
-                if (behaviour.live)
-                {
-                    behaviour.live = false;
-                    Send(behaviour, "OnDisable");
-                }
+                Disable(new List<MonoBehaviour> { behaviour });
                 if (behaviour.awoken)
                 {
                     Send(behaviour, "OnDestroy");
