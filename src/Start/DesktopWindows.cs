@@ -96,9 +96,10 @@ public static partial class DesktopScene
         SceneUi.MakeButton("TraverseLeft", settings, "<", 10f, 150f, 30f, 30f);
         window.mapImage = SceneUi.MakeImage("MapImage", settings, window.mapOne, 50f, 100f, 220f, 170f);
         SceneUi.MakeButton("TraverseRight", settings, ">", 280f, 150f, 30f, 30f);
-        SceneUi.MakeToggle("EasyToggle", settings, "Easy", true, 330f, 250f, 120f, 30f);
-        SceneUi.MakeToggle("MediumToggle", settings, "Medium", false, 330f, 210f, 120f, 30f);
-        SceneUi.MakeToggle("HardToggle", settings, "Hard", false, 330f, 170f, 120f, 30f);
+        ToggleGroup difficultyGroup = window.miningSettings.AddComponent<ToggleGroup>();
+        SceneUi.MakeToggle("EasyToggle", settings, "Easy", true, 330f, 250f, 120f, 30f).group = difficultyGroup;
+        SceneUi.MakeToggle("MediumToggle", settings, "Medium", false, 330f, 210f, 120f, 30f).group = difficultyGroup;
+        SceneUi.MakeToggle("HardToggle", settings, "Hard", false, 330f, 170f, 120f, 30f).group = difficultyGroup;
         SceneUi.MakeText("EasyText", settings, "Easy: 850 ByteCoins, integrity 200, from round 1.", 330f, 100f, 250f, 60f);
         SceneUi.MakeText("MediumText", settings, "Medium: 750 ByteCoins, integrity 150, from round 1.", 330f, 100f, 250f, 60f);
         SceneUi.MakeText("HardText", settings, "Hard: 650 ByteCoins, integrity 100, from round 3.", 330f, 100f, 250f, 60f);
@@ -111,8 +112,9 @@ public static partial class DesktopScene
         SceneUi.MakeText("PlayerHealthText", information, "Mining Integrity: 0", 20f, 220f, 300f, 30f);
         SceneUi.MakeText("RoundText", information, "Mining Round: 0 / 0", 20f, 180f, 300f, 30f);
         SceneUi.MakeButton("StartNextWaveButton", information, "Start Next Round", 20f, 20f, 200f, 40f);
-        SceneUi.MakeToggle("DefaultSpeed", information, "1x", true, 360f, 60f, 90f, 30f);
-        SceneUi.MakeToggle("FastSpeed", information, "2x", false, 460f, 60f, 90f, 30f);
+        ToggleGroup speedGroup = window.miningInformation.AddComponent<ToggleGroup>();
+        SceneUi.MakeToggle("DefaultSpeed", information, "1x", true, 360f, 60f, 90f, 30f).group = speedGroup;
+        SceneUi.MakeToggle("FastSpeed", information, "2x", false, 460f, 60f, 90f, 30f).group = speedGroup;
         return window;
     }
 

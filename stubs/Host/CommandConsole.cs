@@ -1,9 +1,11 @@
 // Stand-in for Unity's player input and event system: the typed commands that drive the game, one a line.
-// Frames run only inside commands (wait, press, release, key); the rest act at once, between frames.
+// Frames run only inside commands: the input commands deliver their input, then one frame runs (as Unity's event
+// system delivers input within a frame, and the screen is drawn after it); wait runs many; mouse and show run none.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem.Controls;
@@ -133,7 +135,7 @@ namespace UnityEngine
             Player.Wait(seconds);
         }
 
-        // Clicks the first Button at or above the named object.
+        // Clicks the first Button at or above the named object, then one frame runs.
         public static void Click(string name)
         {
             GameObject target = Find(name);
@@ -148,9 +150,10 @@ namespace UnityEngine
                 return;
             }
             Deliver(button.Click);
+            Player.Step();
         }
 
-        // Flips the Toggle on the named object.
+        // Flips the Toggle on the named object, then one frame runs.
         public static void Toggle(string name)
         {
             GameObject target = Find(name);
@@ -165,9 +168,10 @@ namespace UnityEngine
                 return;
             }
             Deliver(() => toggle.isOn = !toggle.isOn);
+            Player.Step();
         }
 
-        // Sets the Slider (a number) or TMP_Dropdown (an option index) on the named object.
+        // Sets the Slider (a number) or TMP_Dropdown (an option index) on the named object, then one frame runs.
         public static void Set(string name, string value)
         {
             GameObject target = Find(name);
@@ -182,10 +186,12 @@ namespace UnityEngine
             if (slider != null && TryParse(value, out number))
             {
                 Deliver(() => slider.value = number);
+                Player.Step();
             }
             else if (dropdown != null && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out index))
             {
                 Deliver(() => dropdown.value = index);
+                Player.Step();
             }
             else if (slider == null && dropdown == null)
             {
@@ -197,7 +203,7 @@ namespace UnityEngine
             }
         }
 
-        // The pointer enters the named object: its IPointerEnterHandler components hear of it.
+        // The pointer enters the named object: its IPointerEnterHandler components hear of it, then one frame runs.
         public static void Enter(string name)
         {
             GameObject target = Find(name);
@@ -211,10 +217,11 @@ namespace UnityEngine
                         Deliver(() => enterHandler.OnPointerEnter(new PointerEventData()));
                     }
                 }
+                Player.Step();
             }
         }
 
-        // The pointer leaves the named object: its IPointerExitHandler components hear of it.
+        // The pointer leaves the named object: its IPointerExitHandler components hear of it, then one frame runs.
         public static void Exit(string name)
         {
             GameObject target = Find(name);
@@ -228,6 +235,7 @@ namespace UnityEngine
                         Deliver(() => exitHandler.OnPointerExit(new PointerEventData()));
                     }
                 }
+                Player.Step();
             }
         }
 
@@ -273,7 +281,8 @@ namespace UnityEngine
             key.Release();
         }
 
-        // Prints (and returns) what shows at or under the named object, one active element a line in hierarchy order.
+        // Prints (and returns) where the named object stands, then what shows at or under it, one active element a
+        // line in hierarchy order; on the camera's object, also every sprite of the scene.
         public static string Show(string name)
         {
             GameObject target = Find(name);
@@ -281,8 +290,18 @@ namespace UnityEngine
             {
                 return "no object named '" + name + "'";
             }
+            Transform shown = target.transform;
+            List<Transform> siblings = shown.parent != null ? shown.parent.children : Roots();
             List<string> lines = new List<string>();
-            ShowTree(target.transform, lines);
+            lines.Add(shown.name + ": at " + shown.position + ", " + (siblings.IndexOf(shown) + 1) + " of " + siblings.Count);
+            ShowTree(shown, lines);
+            if (target.GetComponent<Camera>() != null)
+            {
+                foreach (Transform root in Roots())
+                {
+                    ShowSprites(root, lines);
+                }
+            }
             foreach (string line in lines)
             {
                 Print(line);
@@ -298,10 +317,22 @@ namespace UnityEngine
                 return;
             }
             string prefix = shown.name + ": ";
+            CanvasGroup group = shown.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha == 0f)
+            {
+                lines.Add(prefix + "hidden");
+                return;
+            }
             TextMeshProUGUI text = shown.GetComponent<TextMeshProUGUI>();
             if (text != null && text.enabled)
             {
-                lines.Add(prefix + (text.text ?? "").Replace("\r", "").Replace("\n", "\\n"));
+                string colour = text.color.Equals(Color.white) ? "" : " (" + text.color + ")";
+                lines.Add(prefix + (text.text ?? "").Replace("\r", "").Replace("\n", "\\n") + colour);
+            }
+            Button button = shown.GetComponent<Button>();
+            if (button != null && button.enabled && !button.interactable)
+            {
+                lines.Add(prefix + "disabled");
             }
             Image image = shown.GetComponent<Image>();
             if (image != null && image.enabled)
@@ -327,6 +358,29 @@ namespace UnityEngine
             {
                 ShowTree(transform.GetChild(i), lines);
             }
+        }
+
+        private static void ShowSprites(Transform transform, List<string> lines)
+        {
+            if (!transform.gameObject.activeSelf)
+            {
+                return;
+            }
+            SpriteRenderer renderer = transform.GetComponent<SpriteRenderer>();
+            if (renderer != null && renderer.enabled)
+            {
+                lines.Add(transform.name + ": " + (renderer.sprite != null ? renderer.sprite.name : "none") + " at " + transform.position);
+            }
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                ShowSprites(transform.GetChild(i), lines);
+            }
+        }
+
+        // The scene's top objects, active or not, in the order they were made
+        private static List<Transform> Roots()
+        {
+            return Player.objects.Select(o => o.transform).Where(t => t.parent == null).ToList();
         }
 
         // Finds an active scene object by name; `A/B` is a B with an ancestor named A (and so on, leftwards).

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Cursor: the cursor image (kept readable in `current`, null for the system arrow) and its lock mode.
+// Stand-in for Unity's Cursor: the cursor image (kept readable in `current`, null for the system arrow, and printed) and
+// its lock mode.
 namespace UnityEngine
 {
     public enum CursorMode
@@ -19,6 +20,7 @@ namespace UnityEngine
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
         {
             current = texture;
+            Debug.Log("Cursor: " + (texture != null ? texture.name : "arrow"));
         }
     }
 }

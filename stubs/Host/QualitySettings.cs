@@ -1,4 +1,5 @@
-// Stand-in for Unity's QualitySettings: Unity's six default quality levels and the current one (Ultra to start).
+// Stand-in for Unity's QualitySettings: Unity's six default quality levels and the current one (Ultra to start, printed
+// when set).
 namespace UnityEngine
 {
     public static class QualitySettings
@@ -17,6 +18,7 @@ namespace UnityEngine
             if (index >= 0 && index < names.Length)
             {
                 level = index;
+                Debug.Log("Quality: " + names[index]);
             }
         }
     }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Screen: the window's size and full-screen mode, and the display's resolution (1920 x 1080).
+// Stand-in for Unity's Screen: the window's size and full-screen mode (printed when set), and the display's resolution
+// (1920 x 1080).
 namespace UnityEngine
 {
     public struct Resolution
@@ -11,14 +12,31 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; }
+        private static bool fullScreenFlag;
+
+        public static bool fullScreen
+        {
+            get => fullScreenFlag;
+            set
+            {
+                fullScreenFlag = value;
+                PrintResolution();
+            }
+        }
+
         public static Resolution currentResolution { get; } = new Resolution { width = 1920, height = 1080 };
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
+            fullScreenFlag = fullscreen;
+            PrintResolution();
+        }
+
+        private static void PrintResolution()
+        {
+            Debug.Log("Resolution: " + width + " x " + height + (fullScreenFlag ? ", full screen" : ", windowed"));
         }
     }
 }

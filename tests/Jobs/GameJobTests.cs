@@ -25,6 +25,7 @@ public class GameJobTests : DesktopTest
         CommandConsole.Click("ByteCoinMinerApplication/TraverseLeft");
         Assert.Equal("MapTwo", SpriteName("MapImage"));
         CommandConsole.Toggle("HardToggle");
+        Assert.Equal((false, false, true), (Find<Toggle>("EasyToggle").isOn, Find<Toggle>("MediumToggle").isOn, Find<Toggle>("HardToggle").isOn));
         Assert.Null(GameObject.Find("EasyText"));
         Assert.StartsWith("Hard:", Text("HardText"));
 
@@ -60,6 +61,7 @@ public class GameJobTests : DesktopTest
         Assert.Equal("ByteCoins: " + string.Format("{0:n0}", 1050), Text("PlayerCashText"));
         CommandConsole.Toggle("DefaultSpeed");
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(Find<Toggle>("FastSpeed").isOn);
         CommandConsole.Click("StartNextWaveButton");
         Assert.Equal("Mining Round: 2 / 4", Text("RoundText"));
     }
