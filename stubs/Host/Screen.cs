@@ -20,7 +20,7 @@ namespace UnityEngine
             set
             {
                 fullScreenFlag = value;
-                PrintResolution();
+                Debug.Log("Resolution: " + width + " x " + height + (fullScreenFlag ? ", full screen" : ", windowed"));
             }
         }
 
@@ -30,13 +30,7 @@ namespace UnityEngine
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreenFlag = fullscreen;
-            PrintResolution();
-        }
-
-        private static void PrintResolution()
-        {
-            Debug.Log("Resolution: " + width + " x " + height + (fullScreenFlag ? ", full screen" : ", windowed"));
+            fullScreen = fullscreen;
         }
     }
 }
