@@ -45,9 +45,10 @@ public class TextWriter
     public IEnumerator WriterStart(float startTime)
     {
         yield return new WaitForSeconds(startTime);
-        for (int i = 0; i < toWrite.Length; i++)
+        while (characterIndex < toWrite.Length)
         {
             Write();
+            yield return null;
         }
     }
 

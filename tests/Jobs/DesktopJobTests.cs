@@ -19,7 +19,13 @@ public class DesktopJobTests : DesktopTest, IDisposable
     [Fact]
     public void BootTypesTheTextShowsTheDesktopAt10SecondsAndTheMailsArriveAt12()
     {
+        // A writer started once types on over the frames until its text is whole
+        TextWriter writer = new TextWriter();
+        TextMeshProUGUI typedText = new GameObject("TypedText").AddComponent<TextMeshProUGUI>();
+        writer.AddWriter(typedText, "Starting desktop...", 0.05f);
+        Find<BootText>("StartScreen").StartCoroutine(writer.WriterStart(0f));
         CommandConsole.Wait(1f);
+        Assert.Equal("Starting desktop...", typedText.text);
         string typed = Text("BootLine1");
         Assert.NotEqual("", typed);
         Assert.StartsWith(typed, "ByteOS 1.0 - starting up");
@@ -98,7 +104,17 @@ public class DesktopJobTests : DesktopTest, IDisposable
     [Fact]
     public void MailIsReadLeftAndRightAndTutorialMailCanBeSilenced()
     {
-        CommandConsole.Wait(12.1f);
+        // Before any mail the arrows show nothing and fail nowhere
+        CommandConsole.Wait(11f);
+        CommandConsole.Click("MailButton");
+        Assert.DoesNotContain("Error:", Output(() =>
+        {
+            CommandConsole.Click("MailApplication/TraverseLeft");
+            CommandConsole.Click("MailApplication/TraverseRight");
+        }));
+        CommandConsole.Click("MailApplication/CloseButton");
+
+        CommandConsole.Wait(1.1f);
         CommandConsole.Click("MailButton");
         Assert.False(Find<TaskBar>("TaskBar").notificationAnimator.GetBool("NotificationReceived"));
         Assert.Equal("Subject: Welcome to ByteOS", Text("SubjectText"));
@@ -171,6 +187,14 @@ public class DesktopJobTests : DesktopTest, IDisposable
         CommandConsole.Click("SettingsIcon");
         Assert.Equal(0.5f, Find<Slider>("MasterVolumeSlider").value, 3);
         Assert.Equal(0.1f, Find<Slider>("SFXVolumeSlider").value, 3);
+
+        // The scene loaded again keeps the quality set, and Settings opened anew shows it
+        CommandConsole.Key("m");
+        CommandConsole.Wait(10.5f);
+        CommandConsole.Click("SettingsIcon");
+        CommandConsole.Wait(0.1f);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(1, Find<TMP_Dropdown>("GraphicsQualityDropdown").value);
 
         Assert.False(CommandConsole.Execute("click QuitButton"));
     }

@@ -36,6 +36,14 @@ public class GameJobTests : DesktopTest
         Assert.Equal("MapTwoTrack(Clone)", manager.GetEnemyTrack().name);
         Assert.Null(GameObject.Find("MiningSettings"));
         Assert.NotNull(GameObject.Find("MiningInformation"));
+
+        // Stopped and opened again, the miner shows map one and plays it
+        CommandConsole.Click("ByteCoinMinerApplication/CloseButton");
+        CommandConsole.Click("ProceedButton");
+        CommandConsole.Click("ByteCoinMinerIcon");
+        Assert.Equal("MapOne", SpriteName("MapImage"));
+        CommandConsole.Click("StartButton");
+        Assert.Equal("MapOneTrack(Clone)", manager.GetEnemyTrack().name);
     }
 
     [Fact]
@@ -92,6 +100,7 @@ public class GameJobTests : DesktopTest
         // Hard from round 3 without towers: the enemies follow the track and damage by their hierarchy's health
         CommandConsole.Toggle("HardToggle");
         CommandConsole.Click("StartButton");
+        int popups = Object.FindObjectsOfType<PopupWindow>().Length;
         CommandConsole.Click("StartNextWaveButton");
         CommandConsole.Wait(2f);
         ReadAllMail();
@@ -103,6 +112,7 @@ public class GameJobTests : DesktopTest
         Assert.False(manager.IsWaveInProgress());
         Assert.Equal((12, 650 + 208), (manager.playerHealth, manager.playerCash));
         Assert.Equal("Miner Integrity Compromised", Text("PopupWindowTemplate(Clone)/MessageText"));
+        Assert.Equal(popups + 16, Object.FindObjectsOfType<PopupWindow>().Length);
         CommandConsole.Click("MailButton");
         Assert.Equal("Subject: Round 4: Final push", Text("SubjectText"));
 
@@ -245,10 +255,13 @@ public class GameJobTests : DesktopTest
     {
         StartGame();
         CommandConsole.Click("DarkTowerMarketIcon");
-        CommandConsole.Click("TowerAnalysisIcon");
         CommandConsole.Wait(0.1f);
         Tower tower = DragTower("AllFirewall", Vector2.zero);
 
+        // Opened with the new tower selected, Tower Analysis shows it at once
+        CommandConsole.Click("TowerAnalysisIcon");
+        CommandConsole.Wait(0.1f);
+        Assert.Equal("Name: Firewall", Text("TowerName"));
         ClickAt(new Vector2(3f, 3f));
         Assert.Null(manager.GetSelectedTower());
         Assert.NotNull(Obj("TowerAnalysisApplication/WaitPanel"));
@@ -294,5 +307,11 @@ public class GameJobTests : DesktopTest
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Assert.Empty(Object.FindObjectsOfType<EnemyTrack>());
         Assert.NotNull(Obj("SoftwareSiegeApplication/WaitPanel"));
+
+        // The stopped wave spawns nothing into the next game
+        CommandConsole.Click("ByteCoinMinerIcon");
+        CommandConsole.Click("StartButton");
+        CommandConsole.Wait(5f);
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
     }
 }

@@ -12,6 +12,7 @@ public class TowerRuleTests : DesktopTest
     [InlineData(AttackTowerStats.TargetType.First, 2)]
     [InlineData(AttackTowerStats.TargetType.Last, 0)]
     [InlineData(AttackTowerStats.TargetType.Close, 1)]
+    [InlineData(AttackTowerStats.TargetType.Strong, 1)]
     public void TargetOrderPicksItsEnemyAmongThoseInRange(AttackTowerStats.TargetType order, int expected)
     {
         StartGame();

@@ -148,6 +148,7 @@ public class MailWindow : Window
     {
         MailObject mObj = mailToShow.Dequeue();
         mailList.Add(mObj);
+        mailListIndex = mailList.Count - 1;
         toText.text = "To: " + mObj.toText;
         fromText.text = "From: " + mObj.fromText;
         subjectText.text = "Subject: " + mObj.subjectText;
@@ -157,6 +158,10 @@ public class MailWindow : Window
 
     private void DisplayMailFromList()
     {
+        if (mailList.Count == 0)
+        {
+            return;
+        }
         MailObject mObj = mailList[mailListIndex];
         toText.text = "To: " + mObj.toText;
         fromText.text = "From: " + mObj.fromText;
@@ -179,7 +184,7 @@ public class MailWindow : Window
             mailToShow.Enqueue(item);
         }
         desktopManager.taskBar.GetComponent<TaskBar>().ChangeToHaveMail();
-        audioManager.PlaySFX(mailSoundClip,AudioManager.SFXCategory.UI, 1f);
+        if (mailNotificationsOn) audioManager.PlaySFX(mailSoundClip,AudioManager.SFXCategory.UI, 1f);
     }
 
     private void TraverseMailRight()

@@ -247,6 +247,7 @@ public class TowerDefenseManager : MonoBehaviour
     
     public void StopTowerDefense()
     {
+        StopWave();
         Destroy(enemyTrack.gameObject);
         Destroy(towerDefensePostProcessVolume.gameObject);
         Destroy(towerDefenseCamera.gameObject);

@@ -62,6 +62,7 @@ public class ApplicationIcon : MonoBehaviour
         else
         {
             Debug.Log("Window is null somehow " + this.gameObject.name, this.gameObject);
+            return;
         }
 
         // Adds a task button to the TaskBar

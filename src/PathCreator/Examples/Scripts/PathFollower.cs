@@ -28,6 +28,14 @@ namespace PathCreation.Examples
 			}
 		}
 
+		protected virtual void OnDestroy()
+		{
+			if (pathCreator != null)
+			{
+				pathCreator.pathUpdated -= OnPathChanged;
+			}
+		}
+
 		// If the path changes during the game, update the distance travelled so that the follower's position on the new path
 		// is as close as possible to its position on the old path
 		protected void OnPathChanged()

@@ -46,7 +46,11 @@ public class AttackTower : Tower
         SetTowerTargetType((AttackTowerStats.TargetType) (((int) ((AttackTowerStats) towerData.GetCurrentTowerStats()).targetType + (cycleForwards ? 1 : -1) + targetTypeCount) % targetTypeCount));
     }
 
-    public void SetTowerTargetType(AttackTowerStats.TargetType newTargetType) => ((AttackTowerStats) towerData.GetCurrentTowerStats()).targetType = newTargetType;
+    public void SetTowerTargetType(AttackTowerStats.TargetType newTargetType)
+    {
+        ((AttackTowerStats) towerData.GetCurrentTowerStats()).targetType = newTargetType;
+        SortEnemyTracking(newTargetType);
+    }
 
     public override void Initialize(TowerStatsSO towerStatsType, List<TowerStats> alterations = null)
     {
@@ -92,8 +96,8 @@ public class AttackTower : Tower
                 break;
             case AttackTowerStats.TargetType.Strong:
                 sortedEnemies = enemiesInRange
-                    .OrderBy(currentEnemy => currentEnemy.enemyPathFollower.distanceTravelled)
-                    .ThenBy(currentEnemy => currentEnemy.enemyData.currentStats.health).ToList();
+                    .OrderByDescending(currentEnemy => currentEnemy.enemyData.currentStats.health)
+                    .ThenByDescending(currentEnemy => currentEnemy.enemyPathFollower.distanceTravelled).ToList();
                 break;
         }
 

@@ -193,6 +193,7 @@ public class MinerWindow : Window
         miningSettings.gameObject.SetActive(true);
         miningInformation.gameObject.SetActive(false);
         mapImage.sprite = mapOne;
+        mapIndex = 0;
     }
 
     public override void MinimizeWindow()
@@ -287,6 +288,10 @@ public class MinerWindow : Window
                 }
             }
 
+            desktopManager.towerDefenseManager.OnPlayerCashChanged.RemoveListener(SetCashDisplay);
+            desktopManager.towerDefenseManager.OnPlayerHealthChanged.RemoveListener(SetHealthDisplay);
+            desktopManager.towerDefenseManager.OnWaveStarted.RemoveListener(SetRoundDisplay);
+            desktopManager.towerDefenseManager.OnPlayerHealthDamaged.RemoveListener(CreatePopup);
             desktopManager.towerDefenseManager.OnPlayerCashChanged.AddListener(SetCashDisplay);
             desktopManager.towerDefenseManager.OnPlayerHealthChanged.AddListener(SetHealthDisplay);
             desktopManager.towerDefenseManager.OnWaveStarted.AddListener(SetRoundDisplay);

@@ -24,7 +24,7 @@ public class SettingsManager : MonoBehaviour
         resolutionDropdown.value = 0; //should set to 0 by default
         resolutionDropdown.RefreshShownValue();
         fullScreenToggle.isOn = false; //Should be false by default, unless serialized changes
-        graphicsQualityDropdown.value = 5; //Hardcoded value for Ultra
+        graphicsQualityDropdown.value = QualitySettings.GetQualityLevel(); //The current quality level
         resolutionDropdown.RefreshShownValue();
     }
 

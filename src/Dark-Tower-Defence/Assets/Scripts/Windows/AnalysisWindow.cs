@@ -27,6 +27,7 @@ public class AnalysisWindow : Window
         if(desktopManager.towerDefenseManager.GetSelectedTower() != null)
         {
             SetAnalysisWindowActive();
+            DisplayStats();
         }else
         {
             SetAnalysisWindowWaiting();

@@ -90,7 +90,7 @@ public class Projectile : MonoBehaviour
 
                 if (closestEnemy == null)
                 {
-                    return;
+                    break;
                 }
 
                 VectorRotationHelper.AlignRotationWithVector(transform, closestEnemy.transform.position - transform.position);
