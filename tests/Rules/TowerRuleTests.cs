@@ -26,7 +26,6 @@ public class TowerRuleTests : DesktopTest
         Assert.Equal(3, tower.enemiesInRange.Count);
 
         tower.SetTowerTargetType(order);
-        tower.SortEnemyTracking(order);
         Assert.Same(enemies[expected], tower.GetTargetedEnemy());
     }
 
