@@ -8,10 +8,6 @@ using UnityEngine.UI;
 
 public class TowerDefenseManager : MonoBehaviour
 {
-    static TowerDefenseManager ()
-    {
-    }
-
     public enum GameDifficulty
     {
         Easy = 0,
@@ -401,7 +397,7 @@ public class TowerDefenseManager : MonoBehaviour
         
         Debug.Log("END WAVE " + currentWaveIndex);
 
-        AdjustPlayerCash((int)(100 + (currentWaveIndex * 2)) * 2);
+        AdjustPlayerCash((100 + (currentWaveIndex * 2)) * 2);
         
         waveInProgress = false;
         

@@ -16,24 +16,24 @@ public class ApplicationIcon : MonoBehaviour
         {
             applicationName = "Dark Tower Market";
             GetComponent<Button>().onClick.AddListener(desktopManager.storeApplicationWindow.GetComponent<Window>().BringWindowToFront);
-            GetComponent<Button>().onClick.AddListener(desktopManager.storeApplicationWindow.GetComponent<Window>().GetComponent<Window>().UnHide);
+            GetComponent<Button>().onClick.AddListener(desktopManager.storeApplicationWindow.GetComponent<Window>().UnHide);
         }
         else if(this.name.Equals("SoftwareSiegeIcon"))
         {
             applicationName = "Software Siege";
             GetComponent<Button>().onClick.AddListener(desktopManager.towerApplicationWindow.GetComponent<Window>().BringWindowToFront);
-            GetComponent<Button>().onClick.AddListener(desktopManager.towerApplicationWindow.GetComponent<Window>().GetComponent<Window>().UnHide);
+            GetComponent<Button>().onClick.AddListener(desktopManager.towerApplicationWindow.GetComponent<Window>().UnHide);
         }else if(this.name.Equals("ByteCoinMinerIcon"))
         {
             applicationName = "Byte Coin Miner";
             GetComponent<Button>().onClick.AddListener(desktopManager.minerApplicationWindow.GetComponent<Window>().BringWindowToFront);
-            GetComponent<Button>().onClick.AddListener(desktopManager.minerApplicationWindow.GetComponent<Window>().GetComponent<Window>().UnHide);
+            GetComponent<Button>().onClick.AddListener(desktopManager.minerApplicationWindow.GetComponent<Window>().UnHide);
         }
         else if(this.name.Equals("SettingsIcon"))
         {
             applicationName = "Settings";
             GetComponent<Button>().onClick.AddListener(desktopManager.settingsApplicationWindow.GetComponent<Window>().BringWindowToFront);
-            GetComponent<Button>().onClick.AddListener(desktopManager.settingsApplicationWindow.GetComponent<Window>().GetComponent<Window>().UnHide);
+            GetComponent<Button>().onClick.AddListener(desktopManager.settingsApplicationWindow.GetComponent<Window>().UnHide);
         }
         else if(this.name.Equals("TowerAnalysisIcon"))
         {

@@ -18,7 +18,7 @@ public class ProjectileSO : ScriptableObject
         currentStats = new ProjectileStats(finalStats);
         
         //Tower adjustments
-        currentStats.projectileAttributes.AddRange(((AttackTowerStats) ((AttackTowerSO) parentProjectile.parentTower.GetTowerData()).GetCurrentTowerStats()).towerAttributes);
+        currentStats.projectileAttributes.AddRange(((AttackTowerStats) parentProjectile.parentTower.GetTowerData().GetCurrentTowerStats()).towerAttributes);
     }
 
     public virtual void ProjectileMove(Projectile parentProjectile, float deltaTime)
